@@ -167,15 +167,12 @@ namespace AccessTemplateMigrator
                 }
                 else
                 {
-                    // Checking an entity checks all its templates, but unchecking it leaves the
-                    // templates as they are.
-                    if (e.Node.Checked)
+                    // Checking an entity checks all its templates, and unchecking it unchecks
+                    // them.
+                    for (int i = 0; i < e.Node.Nodes.Count; i++)
                     {
-                        for (int i = 0; i < e.Node.Nodes.Count; i++)
-                        {
-                            TreeNode child = e.Node.Nodes[i];
-                            child.Checked = true;
-                        }
+                        TreeNode child = e.Node.Nodes[i];
+                        child.Checked = e.Node.Checked;
                     }
                 }
                 // Re-subscribes so the next user click is handled; this must run after every
