@@ -91,9 +91,9 @@ namespace AccessTemplateMigrator.Helper
         {
             var failedTemplates = new List<Entity>();
             var reqExecuteMultiple = new ExecuteMultipleRequest();
-            // With ContinueOnError false the batch stops at the first fault, so later requests get
-            // no response and are not reported as failed.
-            reqExecuteMultiple.Settings = new ExecuteMultipleSettings { ContinueOnError = false, ReturnResponses = true };
+            // With ContinueOnError true the batch goes on past a fault, so every request is tried
+            // and every failure is reported.
+            reqExecuteMultiple.Settings = new ExecuteMultipleSettings { ContinueOnError = true, ReturnResponses = true };
             reqExecuteMultiple.Requests = new OrganizationRequestCollection();
 
             entitiesToCreate.ForEach(s => {
