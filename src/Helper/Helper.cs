@@ -165,11 +165,7 @@ namespace AccessTemplateMigrator.Helper
         internal static string UpdateSolutionReference(string zipFilePath, string filePath, IOrganizationService targetService)
         {
             var sourceTeamTemplates = MapXmlToTemplatesClass(filePath);
-            // This splits only on backslashes, so a path with no backslash gives an empty
-            // directory part and a relative "\Xrm.TemplateSolution".
-            var paths = zipFilePath.Split('\\');
-            paths = paths.Take(paths.Length - 1).ToArray();
-            var dirPath = string.Join(@"\", paths) + @"\Xrm.TemplateSolution";
+            var dirPath = Path.Combine(Path.GetDirectoryName(zipFilePath), "Xrm.TemplateSolution");
             var dir = default(DirectoryInfo);
             if (!Directory.Exists(dirPath))
             {
