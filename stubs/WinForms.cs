@@ -24,6 +24,7 @@ namespace McTools.Xrm.Connection.WinForms
                 var connection = detail;
                 _connections.DropDownItems.Add(connection.ConnectionName, null, (s, e) => connectionManager.ConnectToServer(connection));
             }
+            connectionManager.ConnectionFailed += (s, e) => SetConnectionStatus(false, null);
             Items.Add(_connections);
             Items.Add(_message);
         }
