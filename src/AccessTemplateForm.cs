@@ -144,10 +144,9 @@ namespace AccessTemplateMigrator
                 // through parent and children.
                 TemplateTreeView.AfterCheck -= new TreeViewEventHandler(TemplateTreeView_AfterCheck);
 
-                // A node with no children is treated as a template leaf, so its Parent is an
-                // entity node; an entity with zero templates also lands here, and its Parent is
-                // null.
-                if (e.Node.Nodes.Count == 0)
+                // A node with a parent is a template leaf under its entity node; an entity node,
+                // with or without templates, goes to the else branch.
+                if (e.Node.Parent != null)
                 {
                     TreeNode parent = e.Node.Parent;
                     if (e.Node.Checked)

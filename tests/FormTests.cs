@@ -12,7 +12,9 @@ namespace AccessTemplateMigrator.Tests
 {
     public class FormTests : IDisposable
     {
-        readonly FormDriver _driver = new FormDriver(new KeyValuePair<string, string>("broken", "<organization>"));
+        const string Account = "<entity logicalname='account' displayname='Account' objecttypecode='1' ownershiptype='UserOwned' autocreateaccessteams='true' />";
+        readonly FormDriver _driver = new FormDriver(new KeyValuePair<string, string>("broken", "<organization>"),
+            new KeyValuePair<string, string>("empty", "<organization>" + Account + "</organization>"));
         readonly string _folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
 
         public FormTests()
@@ -108,6 +110,12 @@ namespace AccessTemplateMigrator.Tests
             account.Nodes[0].Checked = false;
             Assert.False(account.Checked);
             Assert.True(account.Nodes[1].Checked);
+
+            // With no templates in the source, each user-owned entity is listed with none under it.
+            _driver.Connect(0, _driver.Organization("empty"));
+            _driver.Click("LoadTemplateLabel");
+            _driver.Tree.Nodes[0].Checked = true;
+            Assert.Equal(new[] { "Account: " }, Tree());
         }
 
         [Fact]
