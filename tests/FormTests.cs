@@ -14,7 +14,9 @@ namespace AccessTemplateMigrator.Tests
     {
         const string Account = "<entity logicalname='account' displayname='Account' objecttypecode='1' ownershiptype='UserOwned' autocreateaccessteams='true' />";
         readonly FormDriver _driver = new FormDriver(new KeyValuePair<string, string>("broken", "<organization>"),
-            new KeyValuePair<string, string>("empty", "<organization>" + Account + "</organization>"));
+            new KeyValuePair<string, string>("empty", "<organization>" + Account + "</organization>"),
+            new KeyValuePair<string, string>("named", "<organization>" + Account + "<teamtemplate id='33333333-0000-0000-0000-000000000001' "
+                + "teamtemplatename='R&amp;D &lt;Team&gt;' objecttypecode='1' defaultaccessrightsmask='1' description='' /></organization>"));
         readonly string _folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
 
         public FormTests()
@@ -162,6 +164,13 @@ namespace AccessTemplateMigrator.Tests
             Assert.Equal("11111111-0000-0000-0000-000000000001", (string)template.Attribute("Id"));
             Assert.Equal("Account Sales Team", (string)template.Element("Name"));
             Assert.Equal("1", (string)template.Element("ObjectTypeCode"));
+
+            _driver.Connect(0, _driver.Organization("named"));
+            _driver.Click("LoadTemplateLabel");
+            file = Path.Combine(_folder, "named.xml");
+            _driver.Files.Enqueue(file);
+            _driver.Click("TemplateReferenceLabel");
+            Assert.Equal("R&D <Team>", Helper.Helper.MapXmlToTemplatesClass(file).Single().TeamTemplateName);
         }
 
         [Fact]

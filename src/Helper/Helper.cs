@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO.Compression;
 using System.IO;
 using System.Linq;
+using System.Security;
 using System.Text;
 using System;
 using System.Xml.Linq;
@@ -104,7 +105,7 @@ namespace AccessTemplateMigrator.Helper
         }
 
         /// <summary>
-        /// Values are inserted without XML escaping, and no root element is added, so the caller
+        /// The name is XML-escaped, and no root element is added, so the caller
         /// must wrap this output in a TemplateXml root for CheckForValidTemplateFile to accept it.
         /// </summary>
         internal static string GetTemplateXml(List<TeamTemplate> templates)
@@ -113,7 +114,7 @@ namespace AccessTemplateMigrator.Helper
             foreach(var template in templates)
             {
                 templateXml.Append(string.Format("<Template Id='{0}'>",template.TeamTemplateId));
-                templateXml.Append(string.Format("<Name>{0}</Name>", template.TeamTemplateName));
+                templateXml.Append(string.Format("<Name>{0}</Name>", SecurityElement.Escape(template.TeamTemplateName)));
                 templateXml.Append(string.Format("<ObjectTypeCode>{0}</ObjectTypeCode>", template.ObjectTypeCode));
                 templateXml.Append(string.Format("<AccessRights>{0}</AccessRights>", template.DefaultAccessRightsMask));
                 templateXml.Append("</Template>");
