@@ -184,7 +184,7 @@ namespace AccessTemplateMigrator.Helper
             dir.GetFiles().ToList().ForEach(file => {
                 if (file.Name.Equals("customizations.xml", StringComparison.OrdinalIgnoreCase))
                 {
-                    var fileStream = file.OpenRead();
+                    using var fileStream = file.OpenRead();
                     XDocument doc = XDocument.Load(file.FullName);
                     IEnumerable<XElement> nodes = doc.Descendants("TeamTemplateId");
                     TeamTemplate template;
