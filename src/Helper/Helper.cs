@@ -16,13 +16,13 @@ namespace AccessTemplateMigrator.Helper
         /// <summary>
         /// Missing integer attributes read as 0, and missing strings read as null.
         /// </summary>
-        internal static IList<TeamTemplate> MapCrmEntityToTeamTemlateClass(EntityCollection crmTemplates)
+        internal static IList<TeamTemplate> MapCrmEntityToTeamTemplateClass(EntityCollection crmTemplates)
         {
             var templates = new List<TeamTemplate>();
-            TeamTemplate temp;
+            TeamTemplate template;
             foreach (var ent in crmTemplates.Entities)
             {
-                temp = new TeamTemplate()
+                template = new TeamTemplate()
                 {
                     TeamTemplateId = ent.Id,
                     TeamTemplateDescription = ent.GetAttributeValue<string>("description"),
@@ -30,24 +30,24 @@ namespace AccessTemplateMigrator.Helper
                     ObjectTypeCode = ent.GetAttributeValue<int>("objecttypecode"),
                     TeamTemplateName = ent.GetAttributeValue<string>("teamtemplatename")
                 };
-                templates.Add(temp);
+                templates.Add(template);
             }
             return templates;
         }
 
         internal static Entity MapTemplateToCrmEntity(TeamTemplate template)
         {
-            var taceLogEntity = new Entity("teamtemplate");
+            var templateEntity = new Entity(TeamTemplate.LogicalName);
             // A null description is sent as an empty string so that the attribute is always
             // present.
-            taceLogEntity.Attributes.Add("description", template.TeamTemplateDescription == null ? string.Empty : template.TeamTemplateDescription);
-            taceLogEntity.Attributes.Add("defaultaccessrightsmask", template.DefaultAccessRightsMask);
-            taceLogEntity.Attributes.Add("objecttypecode", template.ObjectTypeCode);
-            taceLogEntity.Attributes.Add("teamtemplatename", template.TeamTemplateName);
+            templateEntity.Attributes.Add("description", template.TeamTemplateDescription == null ? string.Empty : template.TeamTemplateDescription);
+            templateEntity.Attributes.Add("defaultaccessrightsmask", template.DefaultAccessRightsMask);
+            templateEntity.Attributes.Add("objecttypecode", template.ObjectTypeCode);
+            templateEntity.Attributes.Add("teamtemplatename", template.TeamTemplateName);
             // "logicalname" is not a teamtemplate field; CreateTemplates reads it and strips it
             // before saving.
-            taceLogEntity.Attributes.Add("logicalname", template.EntityName);
-            return taceLogEntity;
+            templateEntity.Attributes.Add("logicalname", template.EntityName);
+            return templateEntity;
         }
 
         internal static string GetErrorMessage(List<Entity> failedTemplates)

@@ -26,7 +26,7 @@ namespace AccessTemplateMigrator.Helper
             // RetrieveMultiple returns one page only, so templates past the first page are not
             // read.
             var allTemplates = service.RetrieveMultiple(new FetchExpression(query));
-            var templates = Helper.MapCrmEntityToTeamTemlateClass(allTemplates);
+            var templates = Helper.MapCrmEntityToTeamTemplateClass(allTemplates);
             var entities = GetEntitiesByTypeCode(templates.Select(t => t.ObjectTypeCode).ToList(), service);
             foreach (var entity in entities)
             {
