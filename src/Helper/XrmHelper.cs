@@ -40,15 +40,15 @@ namespace AccessTemplateMigrator.Helper
         /// </summary>
         internal static IList<CrmEntity> GetEntitiesByTypeCode(IList<int> objectTypeCodes, IOrganizationService service)
         {
-            List<CrmEntity> entitiesTypeCode = new List<CrmEntity>();
+            List<CrmEntity> crmEntities = new List<CrmEntity>();
             MetadataFilterExpression entityFilter = new MetadataFilterExpression(LogicalOperator.And);
             entityFilter.Conditions.Add(new MetadataConditionExpression("OwnershipType", MetadataConditionOperator.Equals, OwnershipTypes.UserOwned));
              
             MetadataFilterExpression typeFilter = new MetadataFilterExpression();
             typeFilter.FilterOperator = LogicalOperator.Or;
-            foreach (var num in objectTypeCodes)
+            foreach (var objectTypeCode in objectTypeCodes)
             {
-                typeFilter.Conditions.Add(new MetadataConditionExpression("ObjectTypeCode", MetadataConditionOperator.Equals, num));
+                typeFilter.Conditions.Add(new MetadataConditionExpression("ObjectTypeCode", MetadataConditionOperator.Equals, objectTypeCode));
             }
             entityFilter.Filters.Add(typeFilter);
 
@@ -70,18 +70,18 @@ namespace AccessTemplateMigrator.Helper
                 Query = entityQueryExpression
             };
             var response = (RetrieveMetadataChangesResponse)service.Execute(retrieveMetadataChangesRequest);
-            CrmEntity entityTypeCode;
+            CrmEntity crmEntity;
             foreach (var entityMetadata in response.EntityMetadata)
             {
-                entityTypeCode = new CrmEntity()
+                crmEntity = new CrmEntity()
                 {
                     LogicalName = entityMetadata.LogicalName,
                     ObjectTypeCode = entityMetadata.ObjectTypeCode.Value,
                     DisplayName = entityMetadata.DisplayName.LocalizedLabels[0].Label,
                 };
-                entitiesTypeCode.Add(entityTypeCode);
+                crmEntities.Add(crmEntity);
             }
-            return entitiesTypeCode;
+            return crmEntities;
         }
 
         /// <summary>
