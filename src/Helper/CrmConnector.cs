@@ -28,7 +28,6 @@ namespace AccessTemplateMigrator.Helper
             _sourceConnectionManager = new ConnectionManager();
             _formHelperSource = new FormHelper(mainFormInstance, _sourceConnectionManager);
 
-            _mainFormInstance = mainFormInstance;
             _targetConnectionManager = new ConnectionManager();
             _formHelperTarget = new FormHelper(mainFormInstance, _targetConnectionManager);
 
