@@ -52,12 +52,12 @@ namespace AccessTemplateMigrator
             TreeNode tr;
             TreeNode tr1;
 
-            foreach (CrmEntity team in entitiesWithTemplates)
+            foreach (CrmEntity crmEntity in entitiesWithTemplates)
             {
-                tr = new TreeNode(team.DisplayName);
-                tr.Tag = team;
+                tr = new TreeNode(crmEntity.DisplayName);
+                tr.Tag = crmEntity;
 
-                foreach (TeamTemplate template in team.Templates)
+                foreach (TeamTemplate template in crmEntity.Templates)
                 {
                     tr1 = new TreeNode(template.TeamTemplateName);
                     tr1.Tag = template;
@@ -93,7 +93,7 @@ namespace AccessTemplateMigrator
             for (int i = 0; i < TemplateTreeView.Nodes.Count; i++)
             {
                 TreeNode tr = TemplateTreeView.Nodes[i];
-                CrmEntity team = (CrmEntity)tr.Tag;
+                CrmEntity crmEntity = (CrmEntity)tr.Tag;
                 for (int j = 0; j < tr.Nodes.Count; j++)
                 {
                     TreeNode tr1 = tr.Nodes[j];
@@ -104,7 +104,7 @@ namespace AccessTemplateMigrator
                         TeamTemplate template = (TeamTemplate)tr1.Tag;
                         // The entity's logical name is written onto the template before mapping,
                         // so the created record is tied to the entity it was listed under.
-                        template.EntityName = team.LogicalName;
+                        template.EntityName = crmEntity.LogicalName;
                         templates.Add(Helper.Helper.MapTemplateToCrmEntity(template));
                     }
                 }
@@ -255,13 +255,13 @@ namespace AccessTemplateMigrator
                 for (int i = 0; i < TemplateTreeView.Nodes.Count; i++)
                 {
                     TreeNode tr = TemplateTreeView.Nodes[i];
-                    CrmEntity team = (CrmEntity)tr.Tag;
+                    CrmEntity crmEntity = (CrmEntity)tr.Tag;
 
                     // The logical name is inserted without escaping, so the output is well-formed
                     // only while names contain no quote or angle-bracket characters.
-                    xml.Append(string.Format("<Entity name='{0}'>", team.LogicalName));
+                    xml.Append(string.Format("<Entity name='{0}'>", crmEntity.LogicalName));
                     xml.Append("<Templates>");
-                    xml.Append(Helper.Helper.GetTemplateXml(team.Templates.ToList()));
+                    xml.Append(Helper.Helper.GetTemplateXml(crmEntity.Templates.ToList()));
                     xml.Append("</Templates>");
                     xml.Append("</Entity>");
                 }
